@@ -1,5 +1,8 @@
 using UnityEngine;
 
+public enum CREAMTYPE { NONE, CHOCOLATE, STRAWBERRY, VANILLA }
+public enum DECOTYPE { NONE, SPRINKLES }
+
 /// <summary>
 /// One selectable cream option: icon, colour and types.
 /// </summary>
