@@ -19,8 +19,6 @@ public class GoPlacer : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        // Registered twice, so each donut counted spawns up to two objects.
-        gd.donutAdded.AddListener(Replace);
         gd.donutAdded.AddListener(Replace);
         if (mode == PLACEMODE.SINGLEOBJECT)
         {
