@@ -13,13 +13,13 @@ public class GameSceneManager : MonoBehaviour
     { 
         gd.SetLevel(sl.GetLevel());
         SceneManager.LoadScene("Game", LoadSceneMode.Additive);
-        // Added on every start, so listeners pile up across games.
         gd.exitGame.AddListener(EndGameMode1);
     }
 
 
     public void EndGameMode1()
     {
+        gd.exitGame.RemoveListener(EndGameMode1);
         SceneManager.UnloadSceneAsync("Game");
 
         GetComponent<Animator>().SetTrigger("Game1ToLevelSelect");

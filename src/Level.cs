@@ -7,9 +7,9 @@ public enum COMPLETION {NONE,S,SS,SSS}
 public class Level : ScriptableObject
 {
     /// <summary>
-    /// Sized one less than the CREAMTYPE values, presumably leaving out NONE.
+    /// One needed count per CREAMTYPE value, NONE included, indexed by the enum's value.
     /// </summary>
-    public int[] objectives = new int[System.Enum.GetValues(typeof(CREAMTYPE)).Length - 1];
+    public int[] objectives = new int[System.Enum.GetValues(typeof(CREAMTYPE)).Length];
     public bool completed;
     public COMPLETION stars;
     public int[] starConditions = new int[3];

@@ -264,5 +264,13 @@ public class GameTests
         Assert.True(Child(At(s.grid, 0), "Done").activeSelf);
         Assert.True(At(s.grid, 2).GetComponent<Button>().interactable);
         Assert.False(At(s.grid, 4).GetComponent<Button>().interactable);
+
+        // A second game: one press on Back runs the transition once.
+        Press(At(s.grid, 2));
+        Press(s.play);
+        Engine.Frame();
+        Press(s.back);
+        Assert.False(s.game);
+        Assert.Equal(2, Triggers(s.manager).Count);
     }
 }

@@ -11,7 +11,8 @@ public class RuleTests
     static Level MakeLevel(params int[] starConditions)
     {
         Level l = ScriptableObject.CreateInstance<Level>();
-        l.objectives = new[] { 0, 1, 0, 2 };
+        l.objectives[(int)CREAMTYPE.CHOCOLATE] = 1;
+        l.objectives[(int)CREAMTYPE.STRAWBERRY] = 2;
         l.starConditions = starConditions;
         return l;
     }
@@ -25,16 +26,16 @@ public class RuleTests
         gd.donutAdded.AddListener(() => raised++);
 
         gd.ResetCurrentLevel();
-        Assert.Equal(new[] { 0, 1, 0, 2 }, gd.ldonut.ConvertAll(c => c.needed));
+        Assert.Equal(new[] { 0, 1, 2, 0 }, gd.ldonut.ConvertAll(c => c.needed));
 
         gd.AddDonut(CREAMTYPE.CHOCOLATE);
-        gd.AddDonut(CREAMTYPE.VANILLA);
+        gd.AddDonut(CREAMTYPE.STRAWBERRY);
         gd.AddDonut((CREAMTYPE)7);
         Assert.Equal(3, raised);
-        Assert.Equal(new[] { 0, 1, 0, 1 }, gd.ldonut.ConvertAll(c => c.completed));
+        Assert.Equal(new[] { 0, 1, 1, 0 }, gd.ldonut.ConvertAll(c => c.completed));
         Assert.False(gd.LevelCompleted());
 
-        gd.AddDonut(CREAMTYPE.VANILLA);
+        gd.AddDonut(CREAMTYPE.STRAWBERRY);
         Assert.True(gd.LevelCompleted());
     }
 
