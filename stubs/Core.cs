@@ -53,10 +53,8 @@ namespace UnityEngine
             var g = (GameObject)o;
             g.transform.SetParent(null, true);
             foreach (Component c in g.GetComponentsInChildren<Component>())
-            {
                 c.destroyed = c.gameObject.destroyed = true;
-                Engine.objects.Remove(c.gameObject);
-            }
+            Engine.objects.RemoveAll(x => x.destroyed);
         }
     }
 
