@@ -63,6 +63,15 @@ public class Game1 : MonoBehaviour
         RefreshDonutCount();
     }
 
+    /// <summary>
+    /// Takes its listeners off the GameData asset, which outlives the Game scene.
+    /// </summary>
+    private void OnDestroy()
+    {
+        gd.donutAdded.RemoveListener(RefreshDonutCount);
+        gd.capsUsed.RemoveListener(CapCount);
+    }
+
     public void RefreshDonutCount()
     {
         int i = 0;

@@ -79,7 +79,7 @@ public class GameData : ScriptableObject
 
     /// <summary>
     /// Any finish gets S; at most starConditions[1] flicks gives SS, at most starConditions[2]
-    /// gives SSS. E.g. conditions 8,5,3 with 4 flicks gives SS.
+    /// gives SSS. E.g. conditions 8,5,3 with 4 flicks gives SS. The level keeps its best rating.
     /// </summary>
     public COMPLETION MarkCompleted()
     {
@@ -90,7 +90,8 @@ public class GameData : ScriptableObject
         if (nbCoups <= lvl.starConditions[2])
             c = COMPLETION.SSS;
 
-        lvl.stars = c;
+        if (c > lvl.stars)
+            lvl.stars = c;
         return c;
     }
 }

@@ -35,6 +35,11 @@ public class GoPlacer : MonoBehaviour
         }
     }
 
+    private void OnDestroy()
+    {
+        gd.donutAdded.RemoveListener(Replace);
+    }
+
     public void Replace()
     {
         // Caps children at ten; Replace throws if either list is empty.

@@ -24,7 +24,7 @@ public class ScreenShaker : MonoBehaviour
     {
         if(remainingTime > 0)
         {
-            transform.localPosition = origin + Random.insideUnitSphere * intensity;
+            transform.position = origin + Random.insideUnitSphere * intensity;
             remainingTime -= Time.deltaTime;
 
             // Snaps back once time runs out so the last random offset does not stay.

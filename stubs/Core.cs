@@ -46,14 +46,19 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Takes the object and its children out of the scene and out of its parent at once.
+        /// Takes the object and its children out of the scene and out of its parent at once; scripts
+        /// that have woken get OnDestroy.
         /// </summary>
         public static void Destroy(Object o)
         {
             var g = (GameObject)o;
             g.transform.SetParent(null, true);
             foreach (Component c in g.GetComponentsInChildren<Component>())
+            {
+                if (c is MonoBehaviour b && b.awoken)
+                    Engine.Send(b, "OnDestroy", null);
                 c.destroyed = c.gameObject.destroyed = true;
+            }
             Engine.objects.RemoveAll(x => x.destroyed);
         }
     }

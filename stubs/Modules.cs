@@ -14,6 +14,7 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction call) => calls.Add(call);
         public void RemoveListener(UnityAction call) => calls.Remove(call);
+        public int listenerCount => calls.Count;
 
         /// <summary>
         /// Calls each listener in order, skipping one whose target is a destroyed object.

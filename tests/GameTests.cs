@@ -265,12 +265,14 @@ public class GameTests
         Assert.True(At(s.grid, 2).GetComponent<Button>().interactable);
         Assert.False(At(s.grid, 4).GetComponent<Button>().interactable);
 
-        // A second game: one press on Back runs the transition once.
+        // A second game: one press on Back runs the transition once, and no listener stays on GameData.
         Press(At(s.grid, 2));
         Press(s.play);
         Engine.Frame();
         Press(s.back);
         Assert.False(s.game);
         Assert.Equal(2, Triggers(s.manager).Count);
+        Assert.Equal(0, s.gd.donutAdded.listenerCount);
+        Assert.Equal(0, s.gd.capsUsed.listenerCount);
     }
 }

@@ -58,6 +58,12 @@ public class RuleTests
         Assert.True(source.completed);
         Assert.Equal(stars, source.stars);
         Assert.False(selected.completed);
+
+        // A replay with more flicks shows its own result; the level keeps its best.
+        for (int i = 0; i < 9; i++)
+            gd.CapsUsed();
+        Assert.Equal(COMPLETION.S, gd.MarkCompleted());
+        Assert.Equal(stars, source.stars);
     }
 
     [Fact]
