@@ -109,7 +109,7 @@ public class Game1 : MonoBehaviour
     {
         COMPLETION c = gd.MarkCompleted();
 
-        if (c > 0)
+        if (c > COMPLETION.NONE)
             star1.SetActive(true);
         else
             star1.SetActive(false);

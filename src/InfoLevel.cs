@@ -30,7 +30,7 @@ public class InfoLevel : MonoBehaviour
 
     public void DisplayInfo()
     {
-        if (sl.stars > 0)
+        if (sl.stars > COMPLETION.NONE)
             star1.SetActive(true);
         else
             star1.SetActive(false);
@@ -75,7 +75,7 @@ public class InfoLevel : MonoBehaviour
     public void ChooseDialog()
     {
         dialogue.text = "Good luck with this one.";
-        if(sl.stars > 0)
+        if(sl.stars > COMPLETION.NONE)
         {
             dialogue.text = "You did it !\nBut can you make it to 3 stars ?";
         }
