@@ -36,10 +36,9 @@ public class GameData : ScriptableObject
     /// </summary>
     public void ResetCurrentLevel() 
     {
-        List<CREAMTYPE> tmp = new List<CREAMTYPE>((CREAMTYPE[])System.Enum.GetValues(typeof(CREAMTYPE)));
         ldonut = new List<Counter>();
         int i = 0;
-        foreach(CREAMTYPE t in tmp )
+        foreach(CREAMTYPE t in System.Enum.GetValues(typeof(CREAMTYPE)))
         {
             ldonut.Add(new Counter(0, lvl.objectives[i]));
             i++;
