@@ -51,11 +51,11 @@ public class Game1 : MonoBehaviour
         UiDonutCountHolder.SetActive(false);
         UiDonutCountHolder.SetActive(true);
         
-        for(int i3 = 0; i3 < 1; i3++)
+        for(int j = 0; j < 1; j++)
         {
-            GameObject g3 = Instantiate(UiPrefabCapsCount, transform.position, transform.rotation);
-            g3.transform.SetParent(UiCapsCountHolder.transform, false);
-            capCounter = g3;
+            GameObject g = Instantiate(UiPrefabCapsCount, transform.position, transform.rotation);
+            g.transform.SetParent(UiCapsCountHolder.transform, false);
+            capCounter = g;
         }
 
         gd.donutAdded.AddListener(RefreshDonutCount);

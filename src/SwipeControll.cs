@@ -30,7 +30,7 @@ public class SwipeControll : MonoBehaviour
         Vector3 touchPos = new Vector3(0, 0, 0);
         if (Input.touchCount > 0)
         {
-            touchPos = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position); ;
+            touchPos = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
             Ray ray = new Ray(touchPos, Vector3.down);
             RaycastHit hit;
 
